@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class BackButton : MonoBehaviour
+{
+    public Transform button;
+    public Transform buttonParent;
+
+    void Start()
+    {
+        button = transform.GetChild(0);
+        buttonParent = transform.parent.transform.parent;
+    }
+
+    /// <summary>
+    /// Closes the parent menu and restores the saved mouse and volume values.
+    /// </summary>
+    private void OnMouseDown()
+    {
+        buttonParent.GetComponent<MenuButton>().isMenuOpened = false;
+        buttonParent.GetComponent<MenuButton>().lerpTo.transform.GetComponent<Collider>().enabled = false;
+        buttonParent.GetComponent<Collider>().enabled = true;
+        FindObjectOfType<AudioManager>().Play("CloseMenuButton");
+        // Saved values are read through the conversions 400 / -4 and 1 * -100.
+        GameManager.mouseSensitivity = PlayerPrefs.GetFloat("MouseSpeed", 400) / -4;
+        AudioListener.volume = PlayerPrefs.GetFloat("Volume", 1) * -100;
+
+    }
+
+}

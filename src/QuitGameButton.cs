@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class QuitGameButton : MonoBehaviour
+{
+    private void OnMouseDown()
+    {
+        // Ends the built player; inside the editor nothing happens.
+        Application.Quit();
+    }
+}
