@@ -20,9 +20,9 @@ public class BackButton : MonoBehaviour
         buttonParent.GetComponent<MenuButton>().lerpTo.transform.GetComponent<Collider>().enabled = false;
         buttonParent.GetComponent<Collider>().enabled = true;
         FindObjectOfType<AudioManager>().Play("CloseMenuButton");
-        // Saved values are read through the conversions 400 / -4 and 1 * -100.
-        GameManager.mouseSensitivity = PlayerPrefs.GetFloat("MouseSpeed", 400) / -4;
-        AudioListener.volume = PlayerPrefs.GetFloat("Volume", 1) * -100;
+        // Saved values are read as they are, as GameManager.Awake reads them.
+        GameManager.mouseSensitivity = PlayerPrefs.GetFloat("MouseSpeed", 400);
+        AudioListener.volume = PlayerPrefs.GetFloat("Volume", 1);
 
     }
 
