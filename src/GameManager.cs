@@ -84,6 +84,7 @@ public class GameManager : MonoBehaviour
         itemsTaken = 0;
         gameStarted = false;
         isHiding = false;
+        canMove = true;
         isMoving = false;
         isWalking = false;
         isRunning = false;

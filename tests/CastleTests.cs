@@ -31,6 +31,16 @@ public class CastleTests : GameTest
     }
 
     [Fact]
+    public void AGameBegunAfterACatchInAChestLetsThePlayerMove()
+    {
+        Castle(0);
+        Reach(20);
+        Press(KeyCode.E);
+        Castle(0);
+        Assert.True(GameManager.canMove && !GameManager.isHiding);
+    }
+
+    [Fact]
     public void MarioWalksRunsSneaksAndJumpsAndTheLanternFollows()
     {
         Castle(0);
