@@ -95,8 +95,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider ? collider.transform : null;
     }
 
     public struct LayerMask
@@ -128,7 +126,7 @@ namespace UnityEngine
                 if (t.HasValue && t.Value <= best)
                 {
                     best = t.Value;
-                    hitInfo = new RaycastHit { collider = c, point = origin + dir * t.Value, normal = normal, distance = t.Value };
+                    hitInfo = new RaycastHit { collider = c, point = origin + dir * t.Value, normal = normal };
                     found = true;
                 }
             }
