@@ -95,7 +95,11 @@ namespace UnityEngine
             }
         }
 
-        static float Wrap(float a) => (a % 360 + 360) % 360 >= 359.9995f ? 0 : (a % 360 + 360) % 360;
+        static float Wrap(float a)
+        {
+            float w = (a % 360 + 360) % 360;
+            return w >= 359.9995f ? 0 : w;
+        }
 
         public static Quaternion Inverse(Quaternion q)
         {
