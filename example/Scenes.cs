@@ -319,7 +319,9 @@ public static class Scenes
             return t;
         }
 
-        Obj("IceOverlay", 0, 0, 0).AddComponent<Image>().gameObject.AddComponent<CloseToGhost>().Set("distance", 30);
+        Image ice = Obj("IceOverlay", 0, 0, 0).AddComponent<Image>();
+        ice.color = new Color(1, 1, 1, 0); // transparent until a toad comes near
+        ice.gameObject.AddComponent<CloseToGhost>().Set("distance", 30);
         GameObject canvas = Obj("Canvas", 0, 0, 0);
         canvas.AddComponent<CanvasBehavior>().Set("collectedKeyPos", Obj("CollectedKeyPos", 0, 0, 5, canvas.transform).transform)
             .Set("keyPos", Obj("KeyPos", 8, 4, 0, canvas.transform).transform)

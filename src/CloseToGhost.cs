@@ -34,10 +34,10 @@ public class CloseToGhost : MonoBehaviour
                 float randomZ = Random.Range(Camera.main.transform.position.z - 1, Camera.main.transform.position.z + 1);
 
                 Vector3 vibfx = new Vector3(randomX, randomY, randomZ);
-                // Shake only applies when this toad is nearer than distance; the offset is scaled
-                // by (distance - closest) / 150.
+                // Shake only applies when this toad is nearer than distance; the camera moves from
+                // where it is by the random offset, scaled by (distance - closest) / 150.
                 if (distance > distanceFromPlayer)
-                    Camera.main.transform.position = vibfx * ((distance - closest) / 150);
+                    Camera.main.transform.position += (vibfx - Camera.main.transform.position) * ((distance - closest) / 150);
             }
         }
     }

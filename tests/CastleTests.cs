@@ -298,16 +298,20 @@ public class CastleTests : GameTest
     public void IceOverlayFadesInAndTheCameraShakesNearAToad()
     {
         Castle(2);
+        Assert.Equal(0, Find("IceOverlay").GetComponent<Image>().color.a);
         Press(KeyCode.E);
         ToadBehavior toad = The<ToadBehavior>();
         Host.SetState(toad.GetComponent<Animator>(), "ToadSpawnAnimation");
         Reach(20);
         Press(KeyCode.E); // hidden, the camera stays where it is put
         Host.Run(60);
+        Vector3 before = Camera.main.transform.position;
         Put(toad, 20, 1, 12);
         Host.Run();
-        Assert.InRange(Find("IceOverlay").GetComponent<Image>().color.a, 0.7f, 0.74f);
-        Assert.True(Vector3.Distance(Camera.main.transform.position, Find("HidingSpot").transform.position) > 1);
+        float alpha = Find("IceOverlay").GetComponent<Image>().color.a;
+        Assert.InRange(alpha, 0.7f, 0.74f);
+        // Moved by the random offset (at most 1 an axis) scaled by (30 - closest) / 150 = alpha / 6.
+        Assert.InRange(Vector3.Distance(Camera.main.transform.position, before), 0.001f, System.MathF.Sqrt(3) * alpha / 6);
     }
 
     [Fact]

@@ -110,7 +110,7 @@ public class PursuerTests : GameTest
     }
 
     [Fact]
-    public void ToadsPatrolToadGoalsHearAtAnyDifficultyAndChase()
+    public void ToadsPatrolToadGoalsHearAtAnyDifficultyChaseAndCling()
     {
         ToadBehavior toad = Spawned<ToadBehavior>(2, "ToadLookAroundAnimation");
         NavMeshAgent agent = toad.GetComponent<NavMeshAgent>();
@@ -121,11 +121,14 @@ public class PursuerTests : GameTest
         Assert.Equal(Find("PlayerLastPos").transform.position, agent.destination);
         Assert.Contains("sound: ToadScreamer", Heard);
         GameManager.difficultySelected = 2;
+        GameManager.canMove = true; // the camera follows Mario, well away from the origin
         Mario.transform.position = toad.transform.position + new Vector3(0, 1, 10);
         Host.Run(2);
         Assert.True(toad.chasesPlayer);
         Assert.Equal(10, agent.speed);
-        Assert.Equal(Camera.main.transform.position, agent.destination);
+        Assert.True(Vector3.Distance(Mario.transform.position, agent.destination) < 2);
+        Host.Run(60);
+        Assert.Equal("ToadAttack(Clone)", Find("ToadAttackPos").transform.GetChild(0).name);
     }
 
     static ToadAttack Clinging()
