@@ -17,8 +17,8 @@ public class ToadAttack : MonoBehaviour
     {
         goals = FindObjectsOfType<ToadGoal>();
         toadRB = GetComponent<Rigidbody>();
-        // Assigns the quaternion components directly, without going through Euler angles.
-        transform.localRotation = new Quaternion(-90, 0, 0, 0);
+        // Tilts the toad -90 degrees about x.
+        transform.localRotation = Quaternion.Euler(-90, 0, 0);
     }
     void Update()
     {
