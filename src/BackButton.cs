@@ -8,7 +8,7 @@ public class BackButton : MonoBehaviour
     void Start()
     {
         button = transform.GetChild(0);
-        buttonParent = transform.parent.transform.parent;
+        buttonParent = transform.parent.parent;
     }
 
     /// <summary>
@@ -17,7 +17,7 @@ public class BackButton : MonoBehaviour
     private void OnMouseDown()
     {
         buttonParent.GetComponent<MenuButton>().isMenuOpened = false;
-        buttonParent.GetComponent<MenuButton>().lerpTo.transform.GetComponent<Collider>().enabled = false;
+        buttonParent.GetComponent<MenuButton>().lerpTo.GetComponent<Collider>().enabled = false;
         buttonParent.GetComponent<Collider>().enabled = true;
         FindObjectOfType<AudioManager>().Play("CloseMenuButton");
         // Saved values are read as they are, as GameManager.Awake reads them.

@@ -68,9 +68,9 @@ public class GameManager : MonoBehaviour
 
         // By Default, the activation of postprocessing is at setting 0, where it is active. If it isn't active, we disable the postprocessing component.
         if (PlayerPrefs.GetInt("PostProcessEnabled", 0) == 0)
-            postProcess.gameObject.SetActive(true);
+            postProcess.SetActive(true);
         else
-            postProcess.gameObject.SetActive(false);
+            postProcess.SetActive(false);
 
         // Difficulty defaults to 3 when no preference is saved.
         difficultySelected = PlayerPrefs.GetInt("DifficultySelected", 3);

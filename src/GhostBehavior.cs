@@ -26,12 +26,12 @@ public class GhostBehavior : MonoBehaviour
     {
         // Registers itself globally so Interactable can redirect it when keys or items are picked
         // up.
-        GameManager.peach = transform.gameObject;
+        GameManager.peach = gameObject;
         peachGhost = GetComponent<UnityEngine.AI.NavMeshAgent>();
         // Collected once at Start, so goal markers added later are never picked as wander targets.
         goalPos = FindObjectsOfType<PeachGoal>();
         heardSomething = true;
-        peachGhost.destination = GameManager.peachDestination.transform.position;
+        peachGhost.destination = GameManager.peachDestination.position;
     }
 
     // Update is called once per frame
@@ -97,7 +97,7 @@ public class GhostBehavior : MonoBehaviour
             }
 
             if (heardSomething)
-                peachGhost.destination = GameManager.peachDestination.transform.position;
+                peachGhost.destination = GameManager.peachDestination.position;
             else
                 peachGhost.destination = goalPos[randomGoal].transform.position;
         }

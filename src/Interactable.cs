@@ -46,11 +46,11 @@ public class Interactable : MonoBehaviour
         if (CompareTag("Chest"))
         {
             // A chest's second child is the hiding spot the camera is parented to.
-            hide = transform.GetChild(1).transform;
+            hide = transform.GetChild(1);
         }
         else if(CompareTag("Door"))
         {
-            doorCenter = transform.GetChild(0).transform;
+            doorCenter = transform.GetChild(0);
             isDoorClosed = true;
         }
         // Collected keys are shown under the last child of the main camera.

@@ -49,7 +49,7 @@ public class MenuButton : MonoBehaviour
     void OnMouseDown()
     {
         isMenuOpened = true;
-        lerpTo.transform.GetComponent<Collider>().enabled = true;
+        lerpTo.GetComponent<Collider>().enabled = true;
         // Its own collider is off while open so only lerpTo, or the back button, takes clicks.
         GetComponent<Collider>().enabled = false;
         FindObjectOfType<AudioManager>().Play("OpenMenuButton");
