@@ -21,7 +21,7 @@ public class AlignToGround : MonoBehaviour
 
         // Only ground within 20 units on terrainMask counts; with no hit the rotation is left as
         // it is.
-        if (Physics.Raycast(new Vector3(transform.position.x, transform.position.y, transform.position.z), rayDirection, out hit, 20, terrainMask))
+        if (Physics.Raycast(transform.position, rayDirection, out hit, 20, terrainMask))
         {
             // On prend la rotation du point où le rayon touche le sol 
             Quaternion toRotation = Quaternion.FromToRotation(transform.up, hit.normal) * transform.parent.rotation; 

@@ -66,7 +66,7 @@ public class Interactable : MonoBehaviour
             // and every toad are 10 or more units away.
             if (GameManager.toads.Length != 0)
             {
-                float minDistanceToFriend = Mathf.Infinity; ;
+                float minDistanceToFriend = Mathf.Infinity;
                 for (int i = 0; i < GameManager.toads.Length; i++)
                 {
                     minDistanceToFriend = Mathf.Min(Vector3.Distance(doorCenter.position, GameManager.toads[i].transform.position), minDistanceToFriend);

@@ -60,8 +60,8 @@ public class PeachBehavior : MonoBehaviour
     {
         // No vision or hearing while the spawn animation plays; no movement during spawn or
         // look-around either.
-        canLook = peachAnimator.GetCurrentAnimatorStateInfo(0).IsName("PeachSpawnAnimation") ? false : true;
-        canMove = peachAnimator.GetCurrentAnimatorStateInfo(0).IsName("PeachLookAroundAnimation") || peachAnimator.GetCurrentAnimatorStateInfo(0).IsName("PeachSpawnAnimation") ? false : true;
+        canLook = !peachAnimator.GetCurrentAnimatorStateInfo(0).IsName("PeachSpawnAnimation");
+        canMove = !(peachAnimator.GetCurrentAnimatorStateInfo(0).IsName("PeachLookAroundAnimation") || peachAnimator.GetCurrentAnimatorStateInfo(0).IsName("PeachSpawnAnimation"));
 
         // The destination lives in the GameManager static and is reapplied every frame, so any
         // script can redirect her.

@@ -30,7 +30,7 @@ public class ToadAttack : MonoBehaviour
         if (transform.parent)
         {
             // Only the first child of the parent follows its rotation and accepts the E presses.
-            isFirstChild = transform.parent.GetChild(0) == transform ? true : false; // Si le toad est le 1er childs des keyboard (le premier est celui en hauteur)
+            isFirstChild = transform.parent.GetChild(0) == transform; // Si le toad est le 1er childs des keyboard (le premier est celui en hauteur)
             if (isFirstChild)
                 transform.rotation = Quaternion.Lerp(transform.rotation, transform.parent.rotation, 20f * Time.deltaTime); //On fait bouger le toad selon le keyboard
         }

@@ -54,8 +54,8 @@ public class ToadBehavior : MonoBehaviour
 
     void Update()
     {        
-        canLook = toadAnimator.GetCurrentAnimatorStateInfo(0).IsName("ToadSpawnAnimation") ? false : true;
-        canMove = toadAnimator.GetCurrentAnimatorStateInfo(0).IsName("ToadLookAroundAnimation") || toadAnimator.GetCurrentAnimatorStateInfo(0).IsName("ToadSpawnAnimation") ? false : true;
+        canLook = !toadAnimator.GetCurrentAnimatorStateInfo(0).IsName("ToadSpawnAnimation");
+        canMove = !(toadAnimator.GetCurrentAnimatorStateInfo(0).IsName("ToadLookAroundAnimation") || toadAnimator.GetCurrentAnimatorStateInfo(0).IsName("ToadSpawnAnimation"));
 
         toadAgent.destination = toadDestination.position;
 
